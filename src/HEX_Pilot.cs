@@ -204,9 +204,7 @@ public class HEX_Pilot : MonoBehaviour {
             if (Physics .Raycast (new Ray(_nextPos, -_direction), out _hit, _distance)) {
                 // Set the player back to previous position
                 Vector3 _offset = previousPosition - transform .position;
-                // Moves by twice the offset from previousPosition, so the player ends up past the
-                // start, on the side away from this frame's movement.
-                transform .position = previousPosition + _offset;
+                transform .position = transform .position + _offset;
             } else {
                 // Move player upwards
                 float _movementAdjustment = ((_nextHeight - transform .position.y) / (_nextHeight * 0.25f));

@@ -70,6 +70,18 @@ public class JobTests {
         Assert.False (Pilot.isFlying);
     }
 
+    // Under Overhang the floor's upward ray hits, so a walking step is set back to where it started.
+    [Fact]
+    public void WalkingUnderOverhangKeepsPosition () {
+        Run (2, "Tab");
+        Run (6, "LeftControl");
+        Run (40, "Vertical=-1");
+        Run (1, "Tab");
+        At ("(0.00, 0.90, -4.00)");
+        Run (10, "Vertical=1");
+        At ("(0.00, 0.90, -4.00)");
+    }
+
     [Fact]
     public void Boost () {
         Run (1, "Vertical=1,LeftShift");
