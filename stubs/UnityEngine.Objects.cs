@@ -126,7 +126,8 @@ namespace UnityEngine {
             return true;
         }
 
-        static MonoBehaviour[] Live () => scripts.Where (s => !s.destroyed).ToArray ();
+        // A snapshot: destroyed scripts leave the list when their scene unloads.
+        static MonoBehaviour[] Live () => scripts.ToArray ();
     }
 
     public static class Time {

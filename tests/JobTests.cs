@@ -164,6 +164,7 @@ public class JobTests {
         StringWriter drawn = new StringWriter ();
         Console.SetOut (drawn);
         Run (1, "Vertical=1");
+        Console.SetOut (new StreamWriter (Console.OpenStandardOutput ()) { AutoFlush = true });
         Assert.Equal ("gizmo wire sphere at (0.00, 1.50, 0.05) radius 0.30 color RGBA(1.000, 0.000, 1.000, 1.000)", drawn.ToString ().Trim ());
     }
 }
