@@ -207,7 +207,7 @@ public class HEX_Pilot : MonoBehaviour {
                 transform .position = transform .position + _offset;
             } else {
                 // Move player upwards
-                float _movementAdjustment = ((_nextHeight - transform .position.y) / (_nextHeight * 0.25f));
+                float _movementAdjustment = ((_nextHeight - transform .position.y) / (_height * 0.25f));
                 if (_movementAdjustment > 1) {
                     // Ratios above 1 are squared, so larger gaps close faster than linearly.
                     _movementAdjustment *= _movementAdjustment;

@@ -39,6 +39,10 @@ public class JobTests {
         At ("(0.00, 2.00, 3.00)");
         Run (180, "Vertical=1");
         At ("(0.00, -0.50, 12.00)");
+        // LowerFloor lies below -height: standing up from a crouch there lifts the player back.
+        Run (20, "C");
+        Run (1, "");
+        At ("(0.00, -0.50, 12.00)");
     }
 
     [Fact]
