@@ -30,7 +30,7 @@ public class HEX_Navigator_NormalInput : MonoBehaviour {
     {
         // Expects a HEX_Pilot on the same object; without one every Update throws on the first
         // pilot call.
-        pilot = (HEX_Pilot)(((Component)(this)).GetComponent(typeof(HEX_Pilot)));
+        pilot = (HEX_Pilot)GetComponent(typeof(HEX_Pilot));
     }
 
     public virtual void  Update ()

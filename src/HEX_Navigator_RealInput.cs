@@ -9,7 +9,7 @@ public class HEX_Navigator_RealInput : MonoBehaviour {
     {
         // Expects a HEX_Pilot on the same object; without one every Update throws on the first
         // pilot call.
-        pilot = (HEX_Pilot)(((Component)(this)).GetComponent(typeof(HEX_Pilot)));
+        pilot = (HEX_Pilot)GetComponent(typeof(HEX_Pilot));
     }
     
     public virtual void  Update ()
