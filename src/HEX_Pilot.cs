@@ -203,8 +203,7 @@ public class HEX_Pilot : MonoBehaviour {
             // Does a second hit
             if (Physics .Raycast (new Ray(_nextPos, -_direction), out _hit, _distance)) {
                 // Set the player back to previous position
-                Vector3 _offset = previousPosition - transform .position;
-                transform .position = transform .position + _offset;
+                transform .position = previousPosition;
             } else {
                 // Move player upwards
                 float _movementAdjustment = ((_nextHeight - transform .position.y) / (_height * 0.25f));
