@@ -211,9 +211,9 @@ public class HEX_Pilot : MonoBehaviour {
                     // Ratios above 1 are squared, so larger gaps close faster than linearly.
                     _movementAdjustment *= _movementAdjustment;
                 }
-                float _newSpeed = Mathf .MoveTowards (transform .position.y, _nextHeight, _movementAdjustment * 10 * Time .deltaTime);
+                float _newY = Mathf .MoveTowards (transform .position.y, _nextHeight, _movementAdjustment * 10 * Time .deltaTime);
                 Vector3 _tempPosition = transform .position;
-                _tempPosition.y = _newSpeed;
+                _tempPosition.y = _newY;
                 transform .position = _tempPosition;
             }
             
@@ -233,9 +233,9 @@ public class HEX_Pilot : MonoBehaviour {
                 transform .position = _hit.point + new Vector3 (0, _height, 0);
             } else {
                 // Floor is not close, freefall
-                float _newSpeed = transform .position.y - _airMovement;
+                float _newY = transform .position.y - _airMovement;
                 Vector3 _tempPosition = transform .position;
-                _tempPosition.y = _newSpeed;
+                _tempPosition.y = _newY;
                 transform .position = _tempPosition;
             }
         }
