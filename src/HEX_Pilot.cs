@@ -108,7 +108,7 @@ public class HEX_Pilot : MonoBehaviour {
     // Check in directionwith a SphereCast, apply if clear
     public virtual void  ApplyWorldDirection (Vector3 direction)
     {
-        RaycastHit _hit = default(RaycastHit);
+        RaycastHit _hit;
         // Store orignal data
         Vector3 _orginalPosition = transform .position;
         // Already scaled by deltaTime and speed, so this is the step length for this frame.
@@ -172,12 +172,12 @@ public class HEX_Pilot : MonoBehaviour {
     // Raycast Downward to check for floor
     public virtual void  UpdateGravity ()
     {
-        RaycastHit _hit = default(RaycastHit);
+        RaycastHit _hit;
         Vector3 _position = transform .position;
         Vector3 _direction = -Vector3 .up;
         
         // Restrict height when crouching
-        float _height = 0f;
+        float _height;
         // Crouching holds the eye at stepHeight above the floor instead of full height, e.g. 0.75
         // rather than 1.5.
         if (isCrouching)
